@@ -1,0 +1,62 @@
+using UnityEngine;
+using YsoCorp.GameUtils;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// A value of 1 in the "Ads" PlayerPref turns off interstitials and banners. Rewarded ads still
+/// show regardless.
+/// </summary>
+public class GoogleAdMobManager : MonoBehaviour {
+
+    static GoogleAdMobManager instance;
+
+    public static GoogleAdMobManager GetInstance()
+    {
+        return instance;
+    }
+    void Awake()
+    {
+        instance = this;       
+    }
+
+	public void ShowInterstitialAd()
+    {
+        if(PlayerPrefs.GetInt("Ads", 0) == 1)
+        {
+            return;
+        }
+        YManager.InterstitialShow();
+    }
+    /// <summary>
+    /// скрытие баннера
+    /// </summary>
+    public void BannerHide()
+    {
+        YManager.BannerHide();
+    }
+    /// <summary>
+    /// отображение баннера
+    /// </summary>
+    public void BannerShow()
+    {
+        if (PlayerPrefs.GetInt("Ads", 0) != 1)
+            YManager.BannerShow();
+    }
+    public void ShowRewardAds()
+    {
+            YManager.RewardShow(gameObject, "RewardCallback", "rotate", "2");
+    }
+
+    /// <summary>
+    /// _data[0] holds the reward result as text. A true result currently does nothing.
+    /// </summary>
+    public void RewardCallback(object[] _data)
+    {
+        if (bool.Parse(_data[0].ToString()))
+        {
+        }
+            
+    }
+    
+}
