@@ -1,6 +1,4 @@
 using UnityEngine;
-using YsoCorp.GameUtils;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>

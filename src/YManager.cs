@@ -7,8 +7,6 @@
  * Create has run.
  */
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 using CyraTo.Core;
 using CyraTo.Common;
 

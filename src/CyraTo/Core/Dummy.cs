@@ -56,7 +56,7 @@ namespace CyraTo.Core {
                 DummyDebug(MethodBase.GetCurrentMethod().Name + " -> Native");
         }
 
-        public void BannerSetGravity(AdBannerGravity _gravity) {
+        public void BannerSetGravity(YManager.BannerGravity _gravity) {
             DummyDebug("BannerSetGravity -> " + _gravity);
         }
 

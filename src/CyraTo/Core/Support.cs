@@ -75,7 +75,7 @@ namespace CyraTo.Core
             Debug.Log("OnTryQuitApp___" + _result);
             m_isFinish = false;
             if (_result == 0)
-                CyraTo.YManager.AppExit();
+                YManager.AppExit();
         }
     }
 }

@@ -148,7 +148,7 @@ namespace CyraTo.Core
 			// The values are Android Gravity bit flags: 49 = TOP(48)|CENTER_HORIZONTAL(1), 81 =
 			// BOTTOM(80)|CENTER_HORIZONTAL(1), 51 = TOP|LEFT(3), 53 = TOP|RIGHT(5), 83 =
 			// BOTTOM|LEFT, 85 = BOTTOM|RIGHT. Any other enum value falls through to 99.
-			int gravityand = _gravity == YManager.BannerGravity.Center			?  49 : 
+			int gravityand = _gravity == YManager.BannerGravity.Top				?  49 : 
 							(_gravity == YManager.BannerGravity.Bottom			?  81 : 
 							(_gravity == YManager.BannerGravity.TopLeft			?  51 : 
 							(_gravity == YManager.BannerGravity.TopRight		?  53 : 

@@ -1,0 +1,77 @@
+/*
+ * The node colours and the piece forms. GREY is an empty node; Random.Range(1, 7) picks one of the
+ * colours 1 to 6. Each form but NONE has a line in Resources/figures.txt.
+ */
+public static class Enums
+{
+    public enum ColorNode
+    {
+        GREY,
+        GREEN,
+        PURPLE,
+        YELLOW,
+        PINK,
+        RED,
+        BLUE,
+        ORANGE
+    }
+
+    public enum FigureForm
+    {
+        NONE,
+        DOT,
+        CUBE_2x2,
+        CUBE_3x3,
+        LINE_2_VERTICAL,
+        LINE_2_HORISONTAL,
+        LINE_3_VERTICAL,
+        LINE_3_HORISONTAL,
+        LINE_4_VERTICAL,
+        LINE_4_HORISONTAL,
+        ANGLE_3_TOP,
+        ANGLE_3_RIGHT,
+        ANGLE_3_BOTTOM,
+        ANGLE_3_LEFT,
+        ANGLE_4_TOP,
+        ANGLE_4_RIGHT,
+        ANGLE_4_BOTTOM,
+        ANGLE_4_LEFT,
+        ANGLE_5_TOP,
+        ANGLE_5_RIGHT,
+        ANGLE_5_BOTTOM,
+        ANGLE_5_LEFT,
+        Z_TOP,
+        Z_LEFT,
+        Z2_TOP,
+        Z2_LEFT,
+        T_TOP,
+        T_RIGHT,
+        T_BOTTOM,
+        T_LEFT,
+        X,
+        P_TOP,
+        P_RIGHT,
+        P_BOTTOM,
+        P_LEFT,
+        ZIG_TOP,
+        ZIG_RIGHT,
+        ZIG_BOTTOM,
+        ZIG_LEFT,
+        H_TOP,
+        H_LEFT,
+        FINGER_1_TOP,
+        FINGER_1_RIGHT,
+        FINGER_1_BOTTOM,
+        FINGER_1_LEFT,
+        FINGER_2_TOP,
+        FINGER_2_RIGHT,
+        FINGER_2_BOTTOM,
+        FINGER_2_LEFT,
+        FINGER_3_TOP,
+        FINGER_3_RIGHT,
+        FINGER_3_BOTTOM,
+        FINGER_3_LEFT,
+        CUBE_7x7_RIGHT,
+        CUBE_7x7_LEFT
+    }
+}
