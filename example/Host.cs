@@ -329,6 +329,12 @@ namespace Example
             return _node.isBusy ? "GPYKRBO".Substring((int)_node.colorNode - 1, 1) : ".";
         }
 
+        /// <summary>The form a slot shows; a slot whose cells went back to the pool shows NONE.</summary>
+        private static Enums.FigureForm Form(FigureGroup _group)
+        {
+            return _group.listInWorks.Count > 0 ? _group.current : Enums.FigureForm.NONE;
+        }
+
         public string Screen()
         {
             if (m_isAdTest) return "buttons: " + string.Join(" | ", GUI.Drawn);
@@ -338,7 +344,7 @@ namespace Example
             string rotations = core.InfinitySign.gameObject.activeSelf ? "unlimited" : core.rotate_score_label.text;
             sb.AppendLine("score: " + core.score_label.text + "  best: " + core.best_score_label.text + "  rotations: " + rotations + "  plus: " + (core.plus.gameObject.activeSelf ? "on" : "off"));
             sb.AppendLine("menu best: " + core.menu_best_score_label.text + "  game over score: " + core.gm_score_label.text + "  game over best: " + core.gm_best_score_label.text);
-            sb.AppendLine("tray: left=" + generator.figure_group_left.current + " bottom=" + generator.figure_group_bottom.current + " right=" + generator.figure_group_right.current);
+            sb.AppendLine("tray: left=" + Form(generator.figure_group_left) + " bottom=" + Form(generator.figure_group_bottom) + " right=" + Form(generator.figure_group_right));
             for (int y = 9; y >= 0; y--)
             {
                 for (int x = 0; x < 10; x++) sb.Append(Letter(generator.mapNodes[x, y]));
