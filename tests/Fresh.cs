@@ -27,6 +27,7 @@ namespace Tests
             YSupport.m_isAds = true;
             StaticUserData.score = 0;
             BillingStore.s_isPaid = false;
+            UnityEngine.Random.InitState(7);
             Out = new StringWriter();
             Engine.Out = Out;
         }
