@@ -47,12 +47,17 @@ public class GoogleAdMobManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// _data[0] holds the reward result as text. A true result currently does nothing.
+    /// _data[0] holds the reward result as text and _data[2] the reward's value. A true result adds
+    /// that many rotations, as a bought pack does.
     /// </summary>
     public void RewardCallback(object[] _data)
     {
         if (bool.Parse(_data[0].ToString()))
         {
+            StaticUserData.rotation += int.Parse(_data[2].ToString());
+            Core.GetInstance().plus.gameObject.SetActive(false);
+            SaveManager.GetInstance().SM_setRotations(StaticUserData.rotation);
+            Core.GetInstance().UpdateRotationGUI();
         }
             
     }

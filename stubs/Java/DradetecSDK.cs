@@ -27,7 +27,7 @@ namespace com.yovoads.yovoplugin
             if (_notifier == null) return;
             List<object> args = new List<object> { m_network < 0 ? 0 : m_network, 0 };
             args.AddRange(_args);
-            _notifier.Invoke(_event, args.ToArray());
+            _notifier.CallFromJava(_event, args.ToArray());
         }
 
         public static DradetecSDK getInstance(object _activity, string _accountId, bool _isTest)

@@ -53,15 +53,15 @@ namespace com.yovostudio.support
             if (_answer == "escape")
             {
                 s_open = null;
-                open.m_popups.Invoke("OnDialogEscape", new object[] { open.m_params });
+                open.m_popups.CallFromJava("OnDialogEscape", open.m_params);
             }
             else if (int.TryParse(_answer, out int index) && index >= 0 && index < open.m_buttons)
             {
                 s_open = null;
                 if (open.m_isExitPrompt)
-                    open.m_popups.Invoke("OnAppTryExit", new object[] { index });
+                    open.m_popups.CallFromJava("OnAppTryExit", index);
                 else
-                    open.m_popups.Invoke("OnDialogClickBut", new object[] { index, open.m_params });
+                    open.m_popups.CallFromJava("OnDialogClickBut", index, open.m_params);
             }
             else
             {

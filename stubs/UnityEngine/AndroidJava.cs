@@ -108,5 +108,21 @@ namespace UnityEngine
             AndroidJavaObject.Invoke(GetType(), this, _methodName, _args);
             return null;
         }
+
+        /// <summary>
+        /// A call from the Java side: as in Unity, an exception thrown by the C# handler is logged
+        /// and does not reach the Java code.
+        /// </summary>
+        internal void CallFromJava(string _methodName, params object[] _args)
+        {
+            try
+            {
+                Invoke(_methodName, _args);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.GetType().Name + ": " + e.Message);
+            }
+        }
     }
 }
