@@ -96,22 +96,32 @@ namespace Tests
             Assert.Equal("49 81 51 53 83 85 99", string.Join(" ", System.Text.RegularExpressions.Regex.Matches(Fresh.Take(), @"SetGravity (\d+)").Select(m => m.Groups[1].Value)));
         }
 
-        [Fact]
-        public void InitAddsOnlyTheNetworksAndNotifiersThatAreOn()
+        private static string Init(params string[] _flagsOff)
         {
             Fresh.Start();
             Host.AdTest();
             YManager prefab = Resources.Load<GameObject>("_YManager").GetComponent<YManager>();
-            foreach (string flag in new[] { "m_isAdmob", "m_isFacebook", "m_isUnityAds", "m_isBannerCallback", "m_isInterstitialCallback", "m_bannerIsBackgraund" })
+            foreach (string flag in _flagsOff)
                 typeof(YManager).GetField(flag, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, false);
-            typeof(YManager).GetField("m_bannerGravity", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, YManager.BannerGravity.ApplyFromSite);
+            if (_flagsOff.Length > 0)
+                typeof(YManager).GetField("m_bannerGravity", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, YManager.BannerGravity.ApplyFromSite);
             Engine.Frame();
-            string log = Fresh.Take();
+            return Fresh.Take();
+        }
+
+        [Fact]
+        public void InitAddsOnlyTheNetworksAndNotifiersThatAreOn()
+        {
+            string log = Init();
+            Assert.Contains("plugin: AddNetwork 0 null [admobBannerLow-id,admobBannerMedium-id,admobBannerHigh-id] [admobInterstitialLow-id,admobInterstitialMedium-id,admobInterstitialHigh-id] [admobReward-id] []\n", log);
+            Assert.Contains("plugin: AddNetwork 1 facebook-app [facebookBannerLow-id,facebookBannerMedium-id,facebookBannerHigh-id] [facebookInterstitialLow-id,facebookInterstitialMedium-id,facebookInterstitialHigh-id] null null\n", log);
+            Assert.Contains("plugin: AddNetwork 2 unityIdAdsStore-id null null null null\n", log);
+            Assert.Contains("plugin: SetNotifiers notifier notifier notifier null\nplugin: SetGravity 81\nplugin: SetInterstitialPeriod 30\nplugin: SetBackground True\nplugin: SetBackgroundColor #000000\nplugin: Start", log);
+
+            log = Init("m_isAdmob", "m_isFacebook", "m_isUnityAds", "m_isBannerCallback", "m_isInterstitialCallback", "m_bannerIsBackgraund");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "AddNetwork"));
             Assert.Contains("plugin: AddNetwork 3 chartboostIdApp-id|chartboostSignature-id null [Default] [Default] null", log);
-            Assert.Contains("plugin: SetNotifiers null null notifier null", log);
-            Assert.DoesNotContain("SetGravity", log);
-            Assert.Contains("plugin: SetBackground False\nplugin: Start", log);
+            Assert.Contains("plugin: SetNotifiers null null notifier null\nplugin: SetInterstitialPeriod 30\nplugin: SetBackground False\nplugin: Start", log);
         }
 
         [Fact]

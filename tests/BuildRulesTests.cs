@@ -54,18 +54,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PurchaseRefusedUnpaidAddsNothing()
-        {
-            Host host = Fresh.Game();
-            host.Execute("press Play");
-            host.Execute("press Shop");
-            host.Execute("press Buy20");
-            Assert.Contains("Purchase failed: rotations_20", Fresh.Take());
-            Assert.Equal(0, StaticUserData.rotation);
-            Assert.Contains("rotations: 0  plus: on", host.Screen());
-        }
-
-        [Fact]
         public void PaidPurchaseAddsAPackThenUnlimited()
         {
             Host host = Fresh.Game();

@@ -12,7 +12,6 @@ namespace com.yovoads.yovoplugin
         private AndroidJavaProxy m_interstitial;
         private AndroidJavaProxy m_reward;
         private int m_network = -1;
-        private bool m_interstitialLoaded;
 
         private static void Print(string _call, params object[] _args)
         {
@@ -53,7 +52,6 @@ namespace com.yovoads.yovoplugin
         public void Start()
         {
             Print("Start");
-            m_interstitialLoaded = true;
             Report(m_interstitial, "OnAdLoaded");
             Report(m_reward, "OnAdLoaded");
         }
@@ -78,15 +76,10 @@ namespace com.yovoads.yovoplugin
 
         public void HideBanner() { Print("HideBanner"); }
 
-        /// <summary>Shows the loaded interstitial, closes it and loads the next; with none loaded, a show error.</summary>
+        /// <summary>Shows the loaded interstitial, closes it and loads the next.</summary>
         public void ShowInterstitial()
         {
             Print("ShowInterstitial");
-            if (!m_interstitialLoaded)
-            {
-                Report(m_interstitial, "OnAdShowError");
-                return;
-            }
             Report(m_interstitial, "OnAdShowing");
             Report(m_interstitial, "OnAdClosed");
             Report(m_interstitial, "OnAdLoaded");

@@ -158,8 +158,6 @@ namespace UnityEngine
         private Vector3 m_localScale = new Vector3(1, 1, 1);
 
         public Transform parent { get { return m_parent; } }
-        public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int _index) { return m_children[_index]; }
 
         /// <summary>Keeps the local position, rotation and scale, so the child moves with its new parent.</summary>
         public void SetParent(Transform _parent)
