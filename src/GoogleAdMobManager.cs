@@ -56,7 +56,6 @@ public class GoogleAdMobManager : MonoBehaviour {
         {
             StaticUserData.rotation += int.Parse(_data[2].ToString());
             Core.GetInstance().plus.gameObject.SetActive(false);
-            SaveManager.GetInstance().SM_setRotations(StaticUserData.rotation);
             Core.GetInstance().UpdateRotationGUI();
         }
             
