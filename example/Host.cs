@@ -30,18 +30,9 @@ namespace Example
         private readonly List<Button> m_buttons = new List<Button>();
         private bool m_isAdTest;
 
-        private static T Set<T>(T _target, string _field, object _value)
+        private static void Set(YManager _target, string _field, object _value)
         {
-            for (Type t = _target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    f.SetValue(_target, _value);
-                    return _target;
-                }
-            }
-            throw new ArgumentException(_field);
+            typeof(YManager).GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_target, _value);
         }
 
         private static GameObject Make(string _name, GameObject _parent, params Type[] _components)

@@ -3,7 +3,6 @@
 // this library, and calls go by reflection. AndroidJavaProxy.Invoke is how the Java side calls back.
 using System;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -15,8 +14,9 @@ namespace UnityEngine
         public AndroidJavaObject(string _className, params object[] _args)
         {
             m_class = FindClass(_className);
-            ConstructorInfo ctor = (ConstructorInfo)Select(m_class.GetConstructors(), _className, Unwrap(_args));
-            m_object = Call(() => ctor.Invoke(Unwrap(_args)));
+            object[] args = Unwrap(_args);
+            ConstructorInfo ctor = (ConstructorInfo)Select(m_class.GetConstructors(), _className, args);
+            m_object = ctor.Invoke(BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         internal AndroidJavaObject(Type _class, object _object)
@@ -25,7 +25,7 @@ namespace UnityEngine
             m_object = _object;
         }
 
-        private static Type FindClass(string _className)
+        internal static Type FindClass(string _className)
         {
             Type t = typeof(AndroidJavaObject).Assembly.GetType(_className);
             if (t == null) throw new Exception("java.lang.ClassNotFoundException: " + _className);
@@ -56,25 +56,12 @@ namespace UnityEngine
             throw new Exception("java.lang.NoSuchMethodError: " + _name);
         }
 
-        private static object Call(Func<object> _call)
-        {
-            try
-            {
-                return _call();
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                return null;
-            }
-        }
-
         internal static object Invoke(Type _class, object _target, string _methodName, object[] _args)
         {
             object[] args = Unwrap(_args);
             BindingFlags flags = BindingFlags.Public | (_target == null ? BindingFlags.Static : BindingFlags.Instance);
             MethodBase m = Select(_class.GetMethods(flags), _methodName, args);
-            return Call(() => m.Invoke(_target, args));
+            return m.Invoke(_target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         private static T Wrap<T>(object _value)
@@ -93,7 +80,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string _className) : base(typeof(AndroidJavaObject).Assembly.GetType(_className) ?? throw new Exception("java.lang.ClassNotFoundException: " + _className), null) { }
+        public AndroidJavaClass(string _className) : base(FindClass(_className), null) { }
     }
 
     /// <summary>A C# object standing for a Java interface; the Java side calls its methods through Invoke.</summary>

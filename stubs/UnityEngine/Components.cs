@@ -59,10 +59,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip _clip) { Engine.Print("sound: " + _clip.name); }
     }
 
-    public class Collider2D : Behaviour
-    {
-        internal virtual bool Contains(Vector2 _point) { return false; }
-    }
+    public class Collider2D : Behaviour { }
 
     public class BoxCollider2D : Collider2D
     {
@@ -78,7 +75,7 @@ namespace UnityEngine
             _max = new Vector2(c.x + hx, c.y + hy);
         }
 
-        internal override bool Contains(Vector2 _point)
+        internal bool Contains(Vector2 _point)
         {
             Bounds(out Vector2 min, out Vector2 max);
             return _point.x >= min.x && _point.x <= max.x && _point.y >= min.y && _point.y <= max.y;
@@ -128,7 +125,7 @@ namespace UnityEngine
         /// <summary>The collider at the point nearest the camera (smallest z).</summary>
         public static Collider2D OverlapPoint(Vector2 _point)
         {
-            Collider2D best = null;
+            BoxCollider2D best = null;
             foreach (BoxCollider2D box in Boxes())
                 if (box.Contains(_point) && (best == null || box.transform.position.z < best.transform.position.z)) best = box;
             return best;

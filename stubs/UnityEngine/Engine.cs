@@ -70,12 +70,13 @@ namespace UnityEngine
             if (!_go.m_live || !_go.activeInHierarchy) return;
             foreach (Component c in _go.m_components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.m_awoken)
+                if (!(c is MonoBehaviour mb)) continue;
+                if (!mb.m_awoken)
                 {
                     mb.m_awoken = true;
                     Call(mb, "Awake");
                 }
-                if (c is MonoBehaviour enabledMb && enabledMb.enabled) Call(enabledMb, "OnEnable");
+                if (mb.enabled) Call(mb, "OnEnable");
             }
             foreach (Transform child in _go.transform.m_children.ToArray()) Activated(child.gameObject);
         }
@@ -164,7 +165,7 @@ namespace UnityEngine
             s_invokes.Add(new Coroutine { m_owner = _owner, m_wakeAt = Time.time + _delay, m_method = _methodName });
         }
 
-        internal static MethodInfo FindMethod(Type _type, string _name, int _paramCount)
+        private static MethodInfo FindMethod(Type _type, string _name, int _paramCount)
         {
             string key = _type.FullName + "." + _name + "/" + _paramCount;
             if (!s_methods.TryGetValue(key, out MethodInfo found))
@@ -179,18 +180,13 @@ namespace UnityEngine
             return found;
         }
 
-        private static void Call(MonoBehaviour _mb, string _name, params object[] _args)
+        /// <summary>Calls the method of that name and argument count, if the behaviour has one.</summary>
+        internal static bool Call(MonoBehaviour _mb, string _name, params object[] _args)
         {
             MethodInfo m = FindMethod(_mb.GetType(), _name, _args.Length);
-            if (m == null) return;
-            try
-            {
-                m.Invoke(_mb, _args);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            if (m == null) return false;
+            m.Invoke(_mb, BindingFlags.DoNotWrapExceptions, null, _args, null);
+            return true;
         }
 
         /// <summary>The components of that type on the active objects of the scene.</summary>

@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -123,14 +122,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (Component c in m_components.ToArray())
-            {
-                MethodInfo m = Engine.FindMethod(c.GetType(), _methodName, 1);
-                if (c is MonoBehaviour && m != null)
-                {
-                    m.Invoke(c, new object[] { _value });
-                    received = true;
-                }
-            }
+                if (c is MonoBehaviour mb && Engine.Call(mb, _methodName, _value)) received = true;
             if (!received) Debug.LogError("SendMessage " + _methodName + " has no receiver!");
         }
     }
