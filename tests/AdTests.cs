@@ -177,8 +177,7 @@ namespace Tests
         [Fact]
         public void PlusGivesTwoRotations()
         {
-            Host host = Fresh.Game();
-            host.Execute("press Play");
+            Host host = Fresh.Playing();
             host.Execute("press Plus");
             Assert.Contains("plugin: ShowRewarded", Fresh.Take());
             Assert.Contains("rotations: 2  plus: off", host.Screen());
@@ -188,8 +187,7 @@ namespace Tests
         [Fact]
         public void WatchAdOnTheMissingRotationsScreen()
         {
-            Host host = Fresh.Game();
-            host.Execute("press Play");
+            Host host = Fresh.Playing();
             host.core.MissingRotations();
             host.Execute("press WatchAd");
             Assert.Contains("rotations: 2", host.Screen());
@@ -231,8 +229,7 @@ namespace Tests
         [Fact]
         public void MenuWaitsThreeSecondsWhenTheInterstitialDoesNotAnswer()
         {
-            Host host = Fresh.Game();
-            host.Execute("press Play");
+            Host host = Fresh.Playing();
             PlayerPrefs.SetInt("Ads", 1);
             host.core.BackToMenuClick();
             Engine.Run(2.5f);

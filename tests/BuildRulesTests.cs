@@ -56,9 +56,8 @@ namespace Tests
         [Fact]
         public void PaidPurchaseAddsAPackThenUnlimited()
         {
-            Host host = Fresh.Game();
+            Host host = Fresh.Playing();
             Billing.BillingStore.s_isPaid = true;
-            host.Execute("press Play");
             host.Execute("press Shop");
             host.Execute("press Buy20");
             Assert.Contains("rotations: 20  plus: off", host.Screen());

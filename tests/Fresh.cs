@@ -40,6 +40,18 @@ namespace Tests
             return host;
         }
 
+        /// <summary>A new run with that many rotations saved, on the play screen, output taken.</summary>
+        public static Host Playing(int _rotations = 0)
+        {
+            Start();
+            PlayerPrefs.SetInt("Rotations", _rotations);
+            PlayerPrefs.Save();
+            Host host = Game(true);
+            host.Execute("press Play");
+            Take();
+            return host;
+        }
+
         /// <summary>Output since the last call.</summary>
         public static string Take()
         {

@@ -12,17 +12,10 @@ namespace Tests
     {
         private const string Empty = "..........";
 
-        private static Host Playing()
-        {
-            Host host = Fresh.Game();
-            host.Execute("press Play");
-            return host;
-        }
-
         [Fact]
         public void LineOrRowCompleteTellsRowColumnOrBoth()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Set(host, ".....G....", ".....G....", ".....G....", ".....G....", ".....G....", ".....G....", "GGGGGGGGGG", ".....G....", ".....G....", ".....G...G");
             Generator gen = host.generator;
             Assert.Equal(0, gen.ChackLineOrRowComplete(9, 0));
@@ -34,7 +27,7 @@ namespace Tests
         [Fact]
         public void EachFurtherLineScoresMoreAndACrossingCellCountsOnce()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Set(host, "G.........", "G.........", "G.........", "G.........", "G.........", "G.........", "G.........", "G.........", "GGGGGGGGGG", "GGGGGGGGGG");
             StaticUserData.score = 0;
             List<FigurePos> rows = new List<FigurePos> { new FigurePos(0, 0), new FigurePos(0, 1) };
@@ -46,7 +39,7 @@ namespace Tests
         [Fact]
         public void VerifyTriesEveryFreeAnchorAndEveryTurn()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Generator gen = host.generator;
             Board.Tray(host, F.NONE, F.NONE, F.NONE);
             Assert.True(gen.VerifyIdentityToGameOver());
@@ -64,7 +57,7 @@ namespace Tests
         [Fact]
         public void MapColourChangesByScoreBandOnlyBetweenSets()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Generator gen = host.generator;
             Board.Tray(host, F.NONE, F.NONE, F.NONE);
             StaticUserData.score = 250;
@@ -82,7 +75,7 @@ namespace Tests
         [Fact]
         public void PoolGrowsWithScore()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             MethodInfo pool = typeof(Generator).GetMethod("GetRandomCandidateFigure", BindingFlags.NonPublic | BindingFlags.Instance);
             StaticUserData.score = 200;
             List<F> low = (List<F>)pool.Invoke(host.generator, null);
@@ -106,7 +99,7 @@ namespace Tests
         [Fact]
         public void EveryFormLoadsAndEachTurnChainCloses()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Dictionary<F, FigureVariantStruct> forms = host.generator.mapFigures;
             Assert.Equal(System.Enum.GetValues(typeof(F)).Length - 1, forms.Count);
             int largest = 0;
@@ -138,7 +131,7 @@ namespace Tests
         [Fact]
         public void SavedMapAndFiguresReadBack()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             SaveManager save = SaveManager.GetInstance();
             Board.Set(host, Empty, Empty, Empty, Empty, Empty, Empty, Empty, Empty, "G.........", "GGG......G");
             host.generator.mapNodes[9, 0].ChangeColor(Enums.ColorNode.ORANGE);

@@ -9,17 +9,6 @@ namespace Tests
     {
         private const string Empty = "..........";
 
-        private static Host Playing(int _rotations = 0)
-        {
-            Fresh.Start();
-            PlayerPrefs.SetInt("Rotations", _rotations);
-            PlayerPrefs.Save();
-            Host host = Fresh.Game(true);
-            host.Execute("press Play");
-            Fresh.Take();
-            return host;
-        }
-
         [Fact]
         public void StartShowsSavedBestOnTheMenuAndInitialisesTheSdk()
         {
@@ -48,7 +37,7 @@ namespace Tests
         [Fact]
         public void DragSnapsOnFreeCellsAndGoesBackOnBusyOrOffBoard()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Tray(host, F.CUBE_2x2, F.DOT, F.LINE_3_HORISONTAL);
             host.Execute("drag left 4 4");
             Assert.Contains("score: 4 ", host.Screen());
@@ -63,7 +52,7 @@ namespace Tests
         [Fact]
         public void AFullRowClearsAndScoresNine()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Set(host, Empty, Empty, Empty, Empty, Empty, Empty, Empty, Empty, Empty, ".GGGGGGGGG");
             Board.Tray(host, F.DOT, F.DOT, F.DOT);
             host.Execute("drag left 0 0");
@@ -75,7 +64,7 @@ namespace Tests
         [Fact]
         public void TwoRowsAtOnceScoreThirtySix()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Set(host, Empty, Empty, Empty, Empty, Empty, Empty, Empty, Empty, ".GGGGGGGGG", ".GGGGGGGGG");
             Board.Tray(host, F.LINE_2_VERTICAL, F.DOT, F.DOT);
             host.Execute("drag left 0 0");
@@ -86,7 +75,7 @@ namespace Tests
         [Fact]
         public void ANewSetIsDealtWhenAllThreeArePlaced()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Tray(host, F.DOT, F.DOT, F.DOT);
             host.Execute("drag left 0 0");
             host.Execute("drag bottom 2 0");
@@ -98,7 +87,7 @@ namespace Tests
         [Fact]
         public void RotateTurnsEveryPieceAndSpendsOne()
         {
-            Host host = Playing(2);
+            Host host = Fresh.Playing(2);
             Board.Tray(host, F.T_TOP, F.LINE_2_VERTICAL, F.DOT);
             host.Execute("press Rotate");
             Assert.Contains("tray: left=T_RIGHT bottom=LINE_2_HORISONTAL right=DOT", host.Screen());
@@ -113,7 +102,7 @@ namespace Tests
         [Fact]
         public void UnlimitedRotationsAreNotSpent()
         {
-            Host host = Playing(-1);
+            Host host = Fresh.Playing(-1);
             Board.Tray(host, F.T_TOP, F.DOT, F.DOT);
             host.Execute("press Rotate");
             Assert.Contains("tray: left=T_RIGHT", host.Screen());
@@ -130,7 +119,7 @@ namespace Tests
         [Fact]
         public void GameOverWhenNothingFitsEvenTurned()
         {
-            Host host = Playing(3);
+            Host host = Fresh.Playing(3);
             Board.Set(host, Sparse);
             Board.Tray(host, F.DOT, F.CUBE_2x2, F.LINE_2_VERTICAL);
             host.Execute("drag left 1 0");
@@ -146,7 +135,7 @@ namespace Tests
         [Fact]
         public void MissingRotationsWhenOnlyATurnWouldFit()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             string[] board = (string[])Sparse.Clone();
             board[9] = "G..G.G.G.G";
             Board.Set(host, board);
@@ -160,7 +149,7 @@ namespace Tests
         [Fact]
         public void MenuShowsAnInterstitialOnTheWayBack()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             Board.Tray(host, F.DOT, F.DOT, F.DOT);
             host.Execute("drag left 0 0");
             host.Execute("press Menu");
@@ -173,7 +162,7 @@ namespace Tests
         [Fact]
         public void AGameQuitMidwayIsRestoredOnTheNextPlay()
         {
-            Host host = Playing(5);
+            Host host = Fresh.Playing(5);
             Board.Tray(host, F.CUBE_2x2, F.DOT, F.T_TOP);
             host.Execute("drag left 0 0");
             string rows = Board.Rows(host);
@@ -201,7 +190,7 @@ namespace Tests
         [Fact]
         public void EscapeQuitsFromTheMenuOnly()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             host.Execute("key escape");
             Assert.False(Engine.HasQuit);
             host.Execute("press Menu");
@@ -212,7 +201,7 @@ namespace Tests
         [Fact]
         public void ShopOpensAndCloses()
         {
-            Host host = Playing();
+            Host host = Fresh.Playing();
             host.Execute("press Shop");
             Assert.StartsWith("screen: Shop", host.Screen());
             host.Execute("press Close");
