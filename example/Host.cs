@@ -73,12 +73,13 @@ namespace Example
             RegisterYManager();
         }
 
-        /// <summary>The SDK's own test screen: C_OnGUI and the _YManager prefab.</summary>
+        /// <summary>The SDK's own test screen: C_OnGUI on top of the game's scene.</summary>
         public static Host AdTest()
         {
-            Prepare();
+            Host host = Game();
             Engine.Load(Make("C_OnGUI", null, typeof(C_OnGUI)));
-            return new Host { m_isAdTest = true };
+            host.m_isAdTest = true;
+            return host;
         }
 
         private static GameObject MakeNode(string _name, GameObject _parent, bool _isBoard)

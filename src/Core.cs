@@ -33,8 +33,8 @@ public class Core : MonoBehaviour {
     private bool isFaderActive;
     private bool isFade;
     /// <summary>
-    /// Set once the player is told rotations ran out. The shop and GameOver check it before
-    /// toggling Rotate_panel.
+    /// Set when the player is told rotations ran out, cleared when a new game starts. The shop
+    /// and GameOver check it before toggling Rotate_panel.
     /// </summary>
     private bool isMissingRotate = false;
 
@@ -229,6 +229,7 @@ public class Core : MonoBehaviour {
     }
 
     public void RetryBtn() {
+        isMissingRotate = false;
         GoogleAdMobManager.GetInstance().BannerShow();
         StaticUserData.score = 0;
         // A restart sets three pending figure candidates, clears the board and all three figure
@@ -293,6 +294,7 @@ public class Core : MonoBehaviour {
     }
 
     public void Play() {
+        isMissingRotate = false;
         GoogleAdMobManager.GetInstance().BannerShow();
         Menu_panel.gameObject.SetActive(false);
         Play_panel.gameObject.SetActive(true);

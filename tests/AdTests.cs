@@ -47,6 +47,7 @@ namespace Tests
             Assert.True(NotifierInterstitial.IsInterstitionalReady());
             string log = Fresh.Take();
             Assert.True(log.IndexOf("OnAdShowing") < log.IndexOf("OnAdClosed") && log.IndexOf("OnAdClosed") < log.IndexOf("OnAdLoaded"));
+            Assert.DoesNotContain("Exception", log);
             host.Execute("press r_Show");
             Assert.Contains("log: REWARDED FINISH -> key=rewardKeyTest value=rewardValueTest", Fresh.Take());
         }
@@ -81,7 +82,10 @@ namespace Tests
             host.Execute("answer 1");
             Assert.False(Engine.HasQuit);
             host.Execute("press popups _tryA");
-            Assert.Contains("dialog: exit", Fresh.Take());
+            host.Execute("answer escape");
+            Assert.False(Engine.HasQuit);
+            host.Execute("press popups _tryA");
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Fresh.Take(), "dialog: exit").Count);
             host.Execute("answer 0");
             Assert.Contains("log: OnTryQuitApp___0\nplugin: Stop", Fresh.Take());
             Assert.True(Engine.HasQuit);
@@ -96,16 +100,18 @@ namespace Tests
             Assert.Equal("49 81 51 53 83 85 99", string.Join(" ", System.Text.RegularExpressions.Regex.Matches(Fresh.Take(), @"SetGravity (\d+)").Select(m => m.Groups[1].Value)));
         }
 
+        /// <summary>YManager.Create, as Core's Awake calls it, from the host's prefab with those flags off.</summary>
         private static string Init(params string[] _flagsOff)
         {
-            Fresh.Start();
-            Host.AdTest();
+            Fresh.Game();
             YManager prefab = Resources.Load<GameObject>("_YManager").GetComponent<YManager>();
             foreach (string flag in _flagsOff)
                 typeof(YManager).GetField(flag, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, false);
             if (_flagsOff.Length > 0)
                 typeof(YManager).GetField("m_bannerGravity", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(prefab, YManager.BannerGravity.ApplyFromSite);
-            Engine.Frame();
+            Fresh.Start();
+            Resources.Register("_YManager", prefab.gameObject);
+            YManager.Create();
             return Fresh.Take();
         }
 

@@ -144,6 +144,10 @@ namespace Tests
             Assert.StartsWith("screen: Rotate", host.Screen());
             host.Execute("press GiveUp");
             Assert.StartsWith("screen: GameOver", host.Screen());
+            host.Execute("press Retry");
+            host.Execute("press Shop");
+            host.Execute("press Close");
+            Assert.StartsWith("screen: Play", host.Screen());
         }
 
         [Fact]

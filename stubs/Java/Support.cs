@@ -41,7 +41,7 @@ namespace com.yovostudio.support
             m_isExitPrompt = true;
         }
 
-        /// <summary>"escape" backs out of the open dialog; a number taps that button.</summary>
+        /// <summary>"escape" backs out of the open dialog (the exit prompt takes it as its "no", 1); a number taps that button.</summary>
         public static void Answer(string _answer)
         {
             Support open = s_open;
@@ -53,7 +53,10 @@ namespace com.yovostudio.support
             if (_answer == "escape")
             {
                 s_open = null;
-                open.m_popups.CallFromJava("OnDialogEscape", open.m_params);
+                if (open.m_isExitPrompt)
+                    open.m_popups.CallFromJava("OnAppTryExit", 1);
+                else
+                    open.m_popups.CallFromJava("OnDialogEscape", open.m_params);
             }
             else if (int.TryParse(_answer, out int index) && index >= 0 && index < open.m_buttons)
             {
