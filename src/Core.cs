@@ -333,7 +333,7 @@ public class Core : MonoBehaviour {
     public void ShopOpen()
     {
         // While the out-of-rotations prompt is up, opening the shop hides it and ShopClose shows
-        // it again.
+        // it again unless rotations were gained meanwhile.
         if (isMissingRotate)
             Rotate_panel.SetActive(false);
         Shop_panel.gameObject.SetActive(true);
@@ -341,7 +341,7 @@ public class Core : MonoBehaviour {
     public void ShopClose()
     {
         SoundController.GetInstance().PlaySingle(SoundController.SingleType.MENU_CLICK);
-        if (isMissingRotate)
+        if (isMissingRotate && StaticUserData.rotation == 0)
             Rotate_panel.gameObject.SetActive(true);
         Shop_panel.SetActive(false);
     }

@@ -430,16 +430,18 @@ public class FigureGroup : MonoBehaviour
     /// <summary>
     /// Type 1 is the tray layout with small sprites at 0.26 spacing and scale 1; any other value
     /// gives full sprites at 0.519 spacing and scale 0.8. Offset (2, 1) under type 2 lands at
-    /// (1.038, 0.519). position2D is not added here.
+    /// (1.038, 0.519). Type 1 adds the form's position2D, as Build does; type 2 does not.
     /// </summary>
     private void ReBuild(int _type)
     {
         float offsetNode = 0.519f;
         float ls = 0.8f;
+        Vector2 shift = new Vector2(0.0f, 0.0f);
         if (_type == 1)
         {
             offsetNode = 0.26f;
             ls = 1.0f;
+            shift = currentFigureStruct.position2D;
         }
 
         listInitPosInWorks.Clear();
@@ -454,7 +456,7 @@ public class FigureGroup : MonoBehaviour
                 listInWorks[i].GetComponent<SpriteRenderer>().sprite = GraphicsResources.GetInstance().GetSpriteByColor(currentColorNode);
             }
 
-            listInWorks[i].localPosition = new Vector3(listPosFigureElements[i].x * offsetNode, listPosFigureElements[i].y * offsetNode, 0.0f);
+            listInWorks[i].localPosition = new Vector3(listPosFigureElements[i].x * offsetNode + shift.x, listPosFigureElements[i].y * offsetNode + shift.y, 0.0f);
             listInWorks[i].localScale = new Vector3(ls, ls, ls);
 
             listInitPosInWorks.Add(listInWorks[i].localPosition);

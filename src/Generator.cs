@@ -343,6 +343,12 @@ public class Generator : MonoBehaviour {
 
     public void FixAudioBug()
     {
+        // A second press made before the last rotation was spent finds none left here.
+        if (StaticUserData.rotation == 0)
+        {
+            return;
+        }
+
         // A value of -1 means unlimited rotations and is never decremented.
         if (StaticUserData.rotation != -1)
         {

@@ -4,7 +4,7 @@
  * data and registers each network turned on in the inspector. It then attaches notifiers and
  * applies the banner and interstitial settings before it calls YSDK.Start. The static wrappers
  * pass their arguments straight to YSDK. The rate, site and more-games links do nothing until
- * Create has run.
+ * Init has read the ad unit data.
  */
 using UnityEngine;
 using CyraTo.Core;
@@ -33,13 +33,12 @@ public class YManager : MonoBehaviour
 	[SerializeField] private bool m_isNativeCallback;
 
 	/// <summary>
-	/// Set only by Create and never cleared, so later Create calls return false and the URL methods
-	/// treat it as the sign that Init ran.
+	/// Set only by Create and never cleared, so later Create calls return false.
 	/// </summary>
 	private static YManager mc_this; // Only one manager
 	/// <summary>
 	/// Static so the static URL methods can read it; assigned in Init only when YSDK.Init returns
-	/// true.
+	/// true, and they do nothing while it is null.
 	/// </summary>
 	private static AdUnitData m_adUnitData;
 
@@ -219,7 +218,7 @@ public class YManager : MonoBehaviour
 
 	public static void RateApp()
 	{
-		if (mc_this != null)
+		if (m_adUnitData != null)
 		{
 			Application.OpenURL(m_adUnitData.GetUrlRate());
 		}
@@ -227,7 +226,7 @@ public class YManager : MonoBehaviour
 
 	public static void OpenSite()
 	{
-		if (mc_this != null)
+		if (m_adUnitData != null)
 		{
 			Application.OpenURL(m_adUnitData.GetUrlSite());
 		}
@@ -235,7 +234,7 @@ public class YManager : MonoBehaviour
 
 	public static void MoreGames()
 	{
-		if (mc_this != null)
+		if (m_adUnitData != null)
 		{
 			Application.OpenURL(m_adUnitData.GetUrlMoreGames());
 		}

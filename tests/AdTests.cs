@@ -199,6 +199,9 @@ namespace Tests
             Assert.Contains("rotations: 2", host.Screen());
             host.Execute("press Close");
             Assert.StartsWith("screen: Play", host.Screen());
+            host.Execute("press Shop");
+            host.Execute("press Close");
+            Assert.StartsWith("screen: Play", host.Screen());
         }
 
         [Fact]

@@ -58,6 +58,7 @@ namespace Tests
         {
             Host host = Fresh.Playing();
             Billing.BillingStore.s_isPaid = true;
+            host.core.MissingRotations();
             host.Execute("press Shop");
             host.Execute("press Buy20");
             Assert.Contains("rotations: 20  plus: off", host.Screen());
@@ -66,6 +67,8 @@ namespace Tests
             host.Execute("press BuyUnlimited");
             Assert.Contains("rotations: unlimited", host.Screen());
             Assert.Equal(-1, PlayerPrefs.GetInt("Rotations"));
+            host.Execute("press Close");
+            Assert.StartsWith("screen: Play", host.Screen());
         }
     }
 }

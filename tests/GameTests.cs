@@ -93,6 +93,7 @@ namespace Tests
             Assert.Contains("tray: left=T_RIGHT bottom=LINE_2_HORISONTAL right=DOT", host.Screen());
             Assert.Contains("rotations: 1  plus: off", host.Screen());
             Assert.Contains("sound: rotate", Fresh.Take());
+            host.generator.RotateFigure();
             host.Execute("press Rotate");
             Assert.Contains("rotations: 0  plus: on", host.Screen());
             host.Execute("press Rotate");

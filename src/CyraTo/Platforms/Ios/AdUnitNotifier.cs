@@ -8,12 +8,12 @@ using CyraTo.Common;
 namespace CyraTo.Platforms.Ios
 {
 	/// <summary>
-	/// This is still an AndroidJavaProxy for the Android interface name. It stores the banner
-	/// height on the instance instead of in NotifierBanner.
+	/// A plain C# notifier, as iOS has no Java bridge. It stores the banner height on the
+	/// instance instead of in NotifierBanner.
 	/// </summary>
-	public class AdUnitNotifier : AndroidJavaProxy, IAdUnitNotifier
+	public class AdUnitNotifier : IAdUnitNotifier
 	{
-		public AdUnitNotifier() : base("com.yovoads.yovoplugin.IAdNotifier")
+		public AdUnitNotifier()
 		{
 		}
 		public int height
