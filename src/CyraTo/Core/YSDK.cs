@@ -33,8 +33,8 @@ namespace CyraTo.Core
 			
 			// The native plugin needs the current Unity Android activity. This resolves it through
 			// the standard UnityPlayer class.
-			AndroidJavaObject unityInstanse = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-			m_sdkA = new AndroidJavaClass("com.yovoads.yovoplugin.DradetecSDK").CallStatic<AndroidJavaObject>("getInstance", unityInstanse, _dradetecAdsAccountId, _isTest);
+			AndroidJavaObject unityInstanse = new AndroidJavaClass(Utils.unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+			m_sdkA = new AndroidJavaClass(Utils.dradetecPluginClassName).CallStatic<AndroidJavaObject>("getInstance", unityInstanse, _dradetecAdsAccountId, _isTest);
 
 			// The flag is set only after getInstance returns. If the Java call throws, the flag
 			// stays false and Init can be tried again.

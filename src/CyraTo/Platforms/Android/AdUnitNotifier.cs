@@ -11,7 +11,7 @@ namespace CyraTo.Platforms.Android
 	/// </summary>
 	public class AdUnitNotifier : AndroidJavaProxy, IAdUnitNotifier
 	{
-		public AdUnitNotifier() : base("com.yovoads.yovoplugin.IAdNotifier") { }
+		public AdUnitNotifier() : base(Utils.IAdUnitOnMethod) { }
 
 		/// <summary>
 		/// The banner height goes into a static field on NotifierBanner, so it is shared by all

@@ -13,12 +13,12 @@ namespace CyraTo.Platforms.Android
 	{
 		AndroidJavaObject			m_client;
 
-		public SupportExtra() : base("com.yovostudio.support.IPopups")
+		public SupportExtra() : base(Utils.IPopups)
 		{
-			AndroidJavaObject unityInstanse = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject unityInstanse = new AndroidJavaClass(Utils.unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
 			// Passes this proxy to the native Support object so that it can send dialog results
 			// back.
-			m_client = new AndroidJavaObject("com.yovostudio.support.Support", unityInstanse, this);
+			m_client = new AndroidJavaObject(Utils.Support, unityInstanse, this);
 		}
 
 		public event Action<string> DialogEscape;
