@@ -61,7 +61,7 @@ public class YManager : MonoBehaviour
 	{
 		if (mc_this == null)
 		{
-			GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("_YManager"));
+			GameObject go = Instantiate(Resources.Load<GameObject>("_YManager"));
 			go.name = "_YManager";
 			DontDestroyOnLoad(go);
 			mc_this = go.GetComponent<YManager>();
