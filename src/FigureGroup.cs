@@ -257,16 +257,16 @@ public class FigureGroup : MonoBehaviour
             {
                 // Rows are kept one per y and columns one per x, so a flat three-cell piece that
                 // completes row 4 adds only its first cell to listCompleteRows.
-                if (IsFigurePosContainceX(listCompleteRows, new FigurePos(finX, finY)) == false) listCompleteRows.Add(new FigurePos(finX, finY));
+                if (IsFigurePosContainsY(listCompleteRows, new FigurePos(finX, finY)) == false) listCompleteRows.Add(new FigurePos(finX, finY));
             }
             else if (result == 2)
             {
-                if (IsFigurePosContainceY(listCompleteColumns, new FigurePos(finX, finY)) == false) listCompleteColumns.Add(new FigurePos(finX, finY));
+                if (IsFigurePosContainsX(listCompleteColumns, new FigurePos(finX, finY)) == false) listCompleteColumns.Add(new FigurePos(finX, finY));
             }
             else if (result == 3)
             {
-                if (IsFigurePosContainceX(listCompleteRows, new FigurePos(finX, finY)) == false) listCompleteRows.Add(new FigurePos(finX, finY));
-                if (IsFigurePosContainceY(listCompleteColumns, new FigurePos(finX, finY)) == false) listCompleteColumns.Add(new FigurePos(finX, finY));
+                if (IsFigurePosContainsY(listCompleteRows, new FigurePos(finX, finY)) == false) listCompleteRows.Add(new FigurePos(finX, finY));
+                if (IsFigurePosContainsX(listCompleteColumns, new FigurePos(finX, finY)) == false) listCompleteColumns.Add(new FigurePos(finX, finY));
             }
         }
 
@@ -588,7 +588,7 @@ public class FigureGroup : MonoBehaviour
     /// <summary>
     /// Matches on x only, so listCompleteColumns holds one entry per column.
     /// </summary>
-    private bool IsFigurePosContainceY(List<FigurePos> _list, FigurePos _el)
+    private bool IsFigurePosContainsX(List<FigurePos> _list, FigurePos _el)
     {
         foreach(FigurePos fp in _list)
         {
@@ -604,7 +604,7 @@ public class FigureGroup : MonoBehaviour
     /// <summary>
     /// Matches on y only, so listCompleteRows holds one entry per row.
     /// </summary>
-    private bool IsFigurePosContainceX(List<FigurePos> _list, FigurePos _el)
+    private bool IsFigurePosContainsY(List<FigurePos> _list, FigurePos _el)
     {
         foreach (FigurePos fp in _list)
         {
