@@ -406,22 +406,22 @@ public class Generator : MonoBehaviour {
 	public int ChackLineOrRowComplete(int _el_x, int _el_y)
 	{
 		
-		int verLine = 1; // вертикальное заполнение
-		int horLine = 2; // горизонтальное заполнение
+		int rowLine = 1; // горизонтальное заполнение
+		int columnLine = 2; // вертикальное заполнение
 
 		for (int i = 0; i < maxMapSize; i++) // i будет совпадать со значением корды x и y, позволяя нам понять сколько будет posX в масиве mNode
 		{
-            // заполнена вертикаль
-			if(!mapNodes[i, _el_y].isBusy) // mapNodes[x, row] (по i) захватить координту x(i) _el_y(row) верх
-				verLine = 0;
             // заполнена горизонталь
+			if(!mapNodes[i, _el_y].isBusy) // mapNodes[x, row] (по i) захватить координту x(i) _el_y(row) верх
+				rowLine = 0;
+            // заполнена вертикаль
 			if(!mapNodes[_el_x, i].isBusy) // mapNodes[col, y] (по i) захватить координант y (i) _el_x (col) левая сторона
-				horLine = 0;
+				columnLine = 0;
 
 		}
 		// Returns 1 if row _el_y is full and 2 if column _el_x is full. Both full gives 3, neither
 		// gives 0.
-		return (verLine + horLine);// 0 1 2 3
+		return (rowLine + columnLine);// 0 1 2 3
 	}
 
     /// <summary>
