@@ -211,9 +211,9 @@ public class Generator : MonoBehaviour {
     public void GenerateReservFigure(string _s_figure)
     {
         string[] tmp_figures = _s_figure.Split(new string[] { "^" }, System.StringSplitOptions.RemoveEmptyEntries);
-        Enums.FigureForm tmp_left_from = (Enums.FigureForm)int.Parse(tmp_figures[0]);
-        Enums.FigureForm tmp_bottom_from = (Enums.FigureForm)int.Parse(tmp_figures[1]);
-        Enums.FigureForm tmp_right_from = (Enums.FigureForm)int.Parse(tmp_figures[2]);
+        Enums.FigureForm tmp_left_form = (Enums.FigureForm)int.Parse(tmp_figures[0]);
+        Enums.FigureForm tmp_bottom_form = (Enums.FigureForm)int.Parse(tmp_figures[1]);
+        Enums.FigureForm tmp_right_form = (Enums.FigureForm)int.Parse(tmp_figures[2]);
 
         ChackChangeColorMap();
         // The random-colour threshold here is 2000, but GenerateFigureInGame uses 1400.
@@ -233,23 +233,23 @@ public class Generator : MonoBehaviour {
             figure_group_right.currentColorNode = currentColorMap;
         }
 
-        if (tmp_left_from != Enums.FigureForm.NONE)
+        if (tmp_left_form != Enums.FigureForm.NONE)
         {
             // Counts only the slots that still hold a figure, added on top of the existing value.
             count_figure_candidate++;
-            GetInstance().figure_group_left.InitFigure(tmp_left_from);
+            GetInstance().figure_group_left.InitFigure(tmp_left_form);
         }
-        if (tmp_bottom_from != Enums.FigureForm.NONE)
+        if (tmp_bottom_form != Enums.FigureForm.NONE)
         {
             count_figure_candidate++;
-            GetInstance().figure_group_bottom.InitFigure(tmp_bottom_from);
+            GetInstance().figure_group_bottom.InitFigure(tmp_bottom_form);
         }
-        if (tmp_right_from != Enums.FigureForm.NONE)
+        if (tmp_right_form != Enums.FigureForm.NONE)
         {
             count_figure_candidate++;
-            GetInstance().figure_group_right.InitFigure(tmp_right_from);
+            GetInstance().figure_group_right.InitFigure(tmp_right_form);
         }
-        if (tmp_left_from == Enums.FigureForm.NONE && tmp_bottom_from == Enums.FigureForm.NONE && tmp_right_from == Enums.FigureForm.NONE)
+        if (tmp_left_form == Enums.FigureForm.NONE && tmp_bottom_form == Enums.FigureForm.NONE && tmp_right_form == Enums.FigureForm.NONE)
         {
             GenerateFigureInGame();
             return;
